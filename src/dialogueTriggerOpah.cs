@@ -59,7 +59,7 @@ public class dialogueTriggerOpah : MonoBehaviour
 
             switch (LanguageManager.language)
             {
-                case Language.Bahasa:
+                case Language.Malay:
                     tk2dInfoText.text = sInfoTextBM[iInfoText];
                     break;
                 case Language.English:
