@@ -628,5 +628,6 @@ public class AccountsManager : MonoBehaviour {
 			}
 		}
 		File.WriteAllLines(filepath, a);
+		ReadStoreInfo ();
 	}
 }
