@@ -39,6 +39,7 @@ public class Scene03Manager : MonoBehaviour {
         goJumpButton.GetComponent<UnityEngine.UI.Image>().enabled = false;
         goActionbutton.GetComponent<UnityEngine.UI.Image>().enabled = false;
         iDoOnce = 0;
+        StartCoroutine(sFadeEffects.FadeSprite(1));
     }
 
     // Update is called once per frame

@@ -41,7 +41,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Input.BeginFrame();
             playing = true;
-            AwakeIfPlaying();
+            AwakeIfPlaying(components);
             foreach (MonoBehaviour b in Behaviours()) if (b.enabled && b.awoken && !b.started && Live(b)) { b.started = true; b.Send("Start"); }
             Physics.Step();
             foreach (MonoBehaviour b in Behaviours()) if (b.enabled && b.started && Live(b)) b.Send("Update");
@@ -52,11 +52,12 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        // Awake for every behaviour of the active objects that has not had it, in the order they were added.
-        internal static void AwakeIfPlaying()
+        // Awake for the behaviours of active objects that have not had it, in the order they were added:
+        // all of them as a frame begins, only the new ones when a component is added or an object activated in play.
+        internal static void AwakeIfPlaying(IEnumerable<Component> added)
         {
             if (!playing) return;
-            foreach (MonoBehaviour b in Behaviours()) if (!b.awoken && Live(b)) { b.awoken = true; b.Send("Awake"); }
+            foreach (MonoBehaviour b in added.OfType<MonoBehaviour>().ToList()) if (!b.awoken && Live(b)) { b.awoken = true; b.Send("Awake"); }
         }
 
         static List<MonoBehaviour> Behaviours() => components.OfType<MonoBehaviour>().ToList();

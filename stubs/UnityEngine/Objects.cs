@@ -36,7 +36,7 @@ namespace UnityEngine
             GameObject copy = source.Clone(null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            Engine.AwakeIfPlaying();
+            Engine.AwakeIfPlaying(copy.GetComponentsInChildren<Component>());
             return original is GameObject ? copy as T : copy.components[source.components.IndexOf(original as Component)] as T;
         }
 
@@ -68,7 +68,7 @@ namespace UnityEngine
             active = value;
             // Deactivating an object stops the coroutines of its behaviours and of its children's.
             if (!value) foreach (MonoBehaviour b in GetComponentsInChildren<MonoBehaviour>()) b.StopAllCoroutines();
-            else Engine.AwakeIfPlaying();
+            else Engine.AwakeIfPlaying(GetComponentsInChildren<Component>());
         }
 
         public T AddComponent<T>() where T : Component, new()
@@ -77,7 +77,7 @@ namespace UnityEngine
                 if (!components.Any(c => r.type.IsInstanceOfType(c))) Attach((Component)Activator.CreateInstance(r.type));
             T component = new T();
             Attach(component);
-            Engine.AwakeIfPlaying();
+            Engine.AwakeIfPlaying(components);
             return component;
         }
 
