@@ -135,7 +135,6 @@ public class PlayerHealth : MonoBehaviour
         if (other.tag == sTriggerName[0] && this.gameObject.tag == "Player")
         {
             isInsideTrigger = true;
-            isHit = true;
 
             // SHAKE CAMERA
             StartCoroutine(ShakeCamera(0f));
@@ -222,6 +221,7 @@ public class PlayerHealth : MonoBehaviour
         {
             iHeart -= 1;
             iHeartInternal -= 1;
+            isHit = true;
         }
         #endregion
     }
