@@ -35,11 +35,7 @@ public class GeeseChaseTests
         Scene04Manager manager = Scene.Add<Scene04Manager>("Scene04Manager");
         (manager.goJoystickBG, manager.goMobileJoystick, manager.goJumpButton, manager.goActionbutton) = (ui.controls[0], ui.controls[1], ui.controls[2], ui.controls[3]);
         (manager.pauseButton, manager.sPlayerHealth, manager.tCharacterUpin, manager.tCamera) = (ui.pause, health, player.transform, health.tCamera);
-        tk2dSprite square = Scene.Add<tk2dSprite>("FadeSquare");
-        manager.sFadeEffects = square.gameObject.AddComponent<FadeEffects>();
-        manager.sFadeEffects.squareSprite = square.gameObject;
-        manager.sAlphaGUI = Scene.Add<AlphaGUI>("Title");
-        (manager.sAlphaGUI.sTitleSprite, manager.sAlphaGUI.fSpeed) = (manager.sAlphaGUI.gameObject.AddComponent<tk2dSprite>(), 2);
+        (manager.sFadeEffects, manager.sAlphaGUI) = (Scene.Fade(), Scene.Title());
         manager.goGeneralTutorial = Scene.Make("GeneralTutorial");
         manager.sTutorial = Scene.Add<Tutorial>("Tutorial");
         manager.sTutorial.goPage = new[] { Scene.Make("Page") };

@@ -21,20 +21,10 @@ public class KampungDurianTests
         Scene.Add<HintManager>("HintManager");
         player = Player.Make(Vector3.zero);
         ui = new DialogueUI();
-        tk2dSprite square = Scene.Add<tk2dSprite>("FadeSquare");
-        fade = square.gameObject.AddComponent<FadeEffects>();
-        fade.squareSprite = square.gameObject;
+        fade = Scene.Fade();
         characterCamera = new[] { player.transform, Scene.Make("RemboCameraPoint", null, new Vector3(10, 0, 0)).transform };
         followCamera = Scene.Add<ThirdPersonCamera>("FollowCamera", null, new Vector3(0, 20, -20));
         followCamera.target = player.transform;
-    }
-
-    AlphaGUI Title()
-    {
-        AlphaGUI title = Scene.Add<AlphaGUI>("TitleGUI");
-        title.sTitleSprite = title.gameObject.AddComponent<tk2dSprite>();
-        title.fSpeed = 2;
-        return title;
     }
 
     dailogWithoutTrigger Dialogue(string name)
@@ -92,7 +82,7 @@ public class KampungDurianTests
         scene02Manager manager = Scene.Add<scene02Manager>("Scene02Manager");
         (manager.pauseButton, manager.hintButton) = (ui.pause, ui.hint);
         (manager.goJoystickBG, manager.goMobileJoystick, manager.goJumpButton, manager.goActionbutton) = (ui.controls[0], ui.controls[1], ui.controls[2], ui.controls[3]);
-        (manager.sFadeEffects, manager.sAlphaGUI, manager.sThirdPersonCamera, manager.tCharacterCamera) = (fade, Title(), followCamera, characterCamera);
+        (manager.sFadeEffects, manager.sAlphaGUI, manager.sThirdPersonCamera, manager.tCharacterCamera) = (fade, Scene.Title(), followCamera, characterCamera);
         manager.goTitleGUI = manager.sAlphaGUI.gameObject;
         manager.sDailogWithoutTrigger = Dialogue("Dialogue00");
         manager.goDailogBox = manager.goDailog1 = manager.sDailogWithoutTrigger.gameObject;
@@ -252,7 +242,7 @@ public class KampungDurianTests
         NewScene();
         Scene03Manager manager = Scene.Add<Scene03Manager>("Scene03Manager");
         (manager.goJoystickBG, manager.goMobileJoystick, manager.goJumpButton, manager.goActionbutton) = (ui.controls[0], ui.controls[1], ui.controls[2], ui.controls[3]);
-        (manager.sFadeEffects, manager.sAlphaGUI) = (fade, Title());
+        (manager.sFadeEffects, manager.sAlphaGUI) = (fade, Scene.Title());
         manager.goGeneralTutorial = Scene.Make("GeneralTutorial");
         manager.sTutorial = Scene.Add<Tutorial>("Tutorial", manager.goGeneralTutorial.transform);
         manager.sTutorial.goPage = new[] { Hidden("Page1"), Hidden("Page2"), Hidden("Page3") };

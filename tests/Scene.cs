@@ -27,6 +27,22 @@ public static class Scene
 
     public static T Add<T>(string name, Transform parent = null, Vector3 position = default) where T : Component, new() =>
         Make(name, parent, position).AddComponent<T>();
+
+    // The square that fades the screen, starting opaque.
+    public static FadeEffects Fade()
+    {
+        FadeEffects fade = Add<FadeEffects>("FadeSquare");
+        fade.squareSprite = fade.gameObject;
+        fade.gameObject.AddComponent<tk2dSprite>();
+        return fade;
+    }
+
+    public static AlphaGUI Title()
+    {
+        AlphaGUI title = Add<AlphaGUI>("TitleGUI");
+        (title.sTitleSprite, title.fSpeed) = (title.gameObject.AddComponent<tk2dSprite>(), 2);
+        return title;
+    }
 }
 
 // The player: tagged "Player", moved and acting through PlayerController.
