@@ -19,6 +19,16 @@ public class MainMenuTests
         return scene;
     }
 
+    static MainMenuScene ChooseFirstProfile()
+    {
+        MainMenuScene scene = StartMenu();
+        scene.Tap(scene.startButton);
+        Engine.Play(0.3f);
+        scene.Tap(scene.accountButton[0]);
+        Engine.Play(0.3f);
+        return scene;
+    }
+
     static string[] Row(MainMenuScene scene, int account) =>
         Enumerable.Range(0, 3).Select(i => scene.accountButton[account].transform.GetChild(i).GetComponent<tk2dTextMesh>().text).ToArray();
 
@@ -73,11 +83,7 @@ public class MainMenuTests
     [Fact]
     public void ChoosingAProfileSetsItAndUnlocksItsCheckpoints()
     {
-        MainMenuScene scene = StartMenu();
-        scene.Tap(scene.startButton);
-        Engine.Play(0.3f);
-        scene.Tap(scene.accountButton[0]);
-        Engine.Play(0.3f);
+        MainMenuScene scene = ChooseFirstProfile();
 
         ProfileManager profile = ProfileManager.instance;
         Assert.Equal(ProfileManager.UserAccount.Account01, profile.userAccount);
@@ -92,11 +98,7 @@ public class MainMenuTests
     [Fact]
     public void AnUnlockedCheckpointLoadsItsSceneAndALockedOneDoesNot()
     {
-        MainMenuScene scene = StartMenu();
-        scene.Tap(scene.startButton);
-        Engine.Play(0.3f);
-        scene.Tap(scene.accountButton[0]);
-        Engine.Play(0.3f);
+        MainMenuScene scene = ChooseFirstProfile();
 
         scene.Tap(scene.menu.checkPointButton[4]);
         Assert.Equal("LockedButton", SoundManager.instance.soundSource.clip.name);

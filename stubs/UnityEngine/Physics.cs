@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
     }
 
     public class Collider : Component
@@ -47,7 +46,7 @@ namespace UnityEngine
                 far = Math.Min(far, Math.Max(t1, t2));
                 if (near > far) return false;
             }
-            hitInfo = new RaycastHit { collider = this, distance = near, point = ray.origin + ray.direction * near };
+            hitInfo = new RaycastHit { collider = this, distance = near };
             return true;
         }
 
