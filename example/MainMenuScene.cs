@@ -117,7 +117,7 @@ public class MainMenuScene
 
     public void Tap(GameObject button) => Tap(guiCamera, button);
 
-    static GameObject Make(string name, Transform parent, Vector3 position)
+    public static GameObject Make(string name, Transform parent, Vector3 position)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent);

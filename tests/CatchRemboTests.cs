@@ -66,13 +66,10 @@ public class CatchRemboTests
         manager.sRemboRunAround = Rembo();
         manager.goRembo = manager.sRemboRunAround.gameObject;
         manager.tCharacterIpin = Scene.Add<Animator>("Ipin").transform;
-        (manager.tCamera, manager.goWorldCamera, manager.goWinCamera) = (Scene.Make("CameraRig").transform, Scene.Make("WorldCamera"), Scene.Make("WinCamera"));
-        manager.goWinCamera.SetActive(false);
+        (manager.tCamera, manager.goWorldCamera, manager.goWinCamera) = (Scene.Make("CameraRig").transform, Scene.Make("WorldCamera"), Scene.Hidden("WinCamera"));
         manager.tPositionUpin = Scene.Make("WinUpin", null, new Vector3(-100, 0, 0)).transform;
         (manager.tPositionIpin, manager.tPositionCamera) = (Scene.Make("WinIpin").transform, Scene.Make("WinCameraPlace").transform);
-        (manager.goStageClear, manager.goTapAnywhere) = (Scene.Make("StageClear"), Scene.Make("TapAnywhere"));
-        manager.goStageClear.SetActive(false);
-        manager.goTapAnywhere.SetActive(false);
+        (manager.goStageClear, manager.goTapAnywhere) = (Scene.Hidden("StageClear"), Scene.Hidden("TapAnywhere"));
         manager.remboCatchMusic = new AudioClip("RemboCatch", 60);
         manager.winningJingle = new AudioClip("Winning", 3);
 

@@ -81,13 +81,12 @@ public class DialogueTests
     static T Bubble<T>(DialogueUI ui, string tag, string[] malay, string[] english) where T : MonoBehaviour, new()
     {
         T bubble = Trigger.Make<T>(tag, Vector3.zero);
-        dynamic d = bubble;
-        d.sTriggerName = tag;
-        d.aDailogBubble = Scene.Add<Animator>("DailogBubble");
-        d.sInfoTextBM = malay;
-        d.sInfoTextEnglish = english;
-        d.tk2dInfoText = ui.text;
-        d.goController = ui.controls;
+        DialogueUI.Set(bubble, "sTriggerName", tag);
+        DialogueUI.Set(bubble, "aDailogBubble", Scene.Add<Animator>("DailogBubble"));
+        DialogueUI.Set(bubble, "sInfoTextBM", malay);
+        DialogueUI.Set(bubble, "sInfoTextEnglish", english);
+        DialogueUI.Set(bubble, "tk2dInfoText", ui.text);
+        DialogueUI.Set(bubble, "goController", ui.controls);
         return bubble;
     }
 
@@ -123,8 +122,7 @@ public class DialogueTests
     {
         DialogueUI ui = NewScene(Language.Malay);
         SpecialItemManager items = Scene.Add<SpecialItemManager>("SpecialItemManager");
-        items.storyBookWindow = Scene.Make("StoryBookWindow");
-        items.storyBookWindow.SetActive(false);
+        items.storyBookWindow = Scene.Hidden("StoryBookWindow");
         dialogueTriggerOpah opah = Bubble<dialogueTriggerOpah>(ui, "TriggerOpah", Malay, English);
         Engine.Play(0.1f);
         Player.Walk(1, 0, 0.4f);
@@ -146,10 +144,9 @@ public class DialogueTests
         DialogueUI ui = NewScene(Language.Malay);
         Chapter0RumahOpahManager room = Scene.Add<Chapter0RumahOpahManager>("RumahOpahManager");
         room.messyRoom = Scene.Make("MessyRoom");
-        room.cleanedRoom = Scene.Make("CleanedRoom");
-        room.triggerSpecialItem = Scene.Make("TriggerSpecialItem");
-        room.triggerKakRosDialogue02 = Scene.Make("TriggerKakRosDialogue02");
-        foreach (GameObject go in new[] { room.cleanedRoom, room.triggerSpecialItem, room.triggerKakRosDialogue02 }) go.SetActive(false);
+        room.cleanedRoom = Scene.Hidden("CleanedRoom");
+        room.triggerSpecialItem = Scene.Hidden("TriggerSpecialItem");
+        room.triggerKakRosDialogue02 = Scene.Hidden("TriggerKakRosDialogue02");
         tk2dSprite black = Scene.Add<tk2dSprite>("FadeBlack");
         black.color = new Color(0, 0, 0, 0);
         FadeEffects fade = black.gameObject.AddComponent<FadeEffects>();

@@ -78,9 +78,7 @@ public class GeeseChaseTests
 
         (manager.barnDoorLeft, manager.barnDoorRight) = (Scene.Add<Animator>("BarnDoorLeft").gameObject, Scene.Add<Animator>("BarnDoorRight").gameObject);
         (manager.tPositionUpin, manager.tPositionIpin, manager.tPositionCamera) = (Place("WinUpin", -100, 0), Place("WinIpin", -102, 0), Place("WinCamera", -101, -10));
-        (manager.goStageClear, manager.goTapAnywhere) = (Scene.Make("StageClear"), Scene.Make("TapAnywhere"));
-        manager.goStageClear.SetActive(false);
-        manager.goTapAnywhere.SetActive(false);
+        (manager.goStageClear, manager.goTapAnywhere) = (Scene.Hidden("StageClear"), Scene.Hidden("TapAnywhere"));
         manager.angsaChaseMusic = new AudioClip("AngsaChase", 60);
         manager.winningJingle = new AudioClip("Winning", 3);
         manager.barnDoorSound = new AudioClip("BarnDoor", 1);

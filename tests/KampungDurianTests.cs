@@ -51,13 +51,6 @@ public class KampungDurianTests
         ui.TapButton();
     }
 
-    static GameObject Hidden(string name)
-    {
-        GameObject go = Scene.Make(name);
-        go.SetActive(false);
-        return go;
-    }
-
     // Rembo with his hide-and-seek trigger, his waypoints on the x axis 20 apart, and a bush at the second.
     static ramboHideSeek Rembo(int waypoints, int final)
     {
@@ -67,7 +60,7 @@ public class KampungDurianTests
         seek.sTriggerName = "TriggerRembo";
         (seek.tTriggerRambo, seek.tNpcRembo) = (seek.transform, rembo);
         (seek.aInfoOut, seek.aNpcRembo, seek.aBush) = (Scene.Add<Animator>("RemboInfo"), rembo.gameObject.AddComponent<Animator>(), Scene.Add<Animator>("Bush"));
-        (seek.goRamboSkin, seek.goLeafExplode, seek.goSmokeWalk) = (Scene.Make("RemboSkin", rembo), Hidden("LeafExplode"), Scene.Make("SmokeWalk"));
+        (seek.goRamboSkin, seek.goLeafExplode, seek.goSmokeWalk) = (Scene.Make("RemboSkin", rembo), Scene.Hidden("LeafExplode"), Scene.Make("SmokeWalk"));
         (seek.tSmokeJump, seek.goSmokeJump) = (rembo, Scene.Make("SmokeJump"));
         (seek.fSpeedCurrent, seek.fRotateSpeed, seek.fWait) = (20, 10, 0.5f);
         seek.tWaypoint = Enumerable.Range(0, waypoints).Select(i => Scene.Make("Waypoint" + i, null, new Vector3(20 * i, 0, 0)).transform).ToArray();
@@ -96,8 +89,8 @@ public class KampungDurianTests
         manager.goScene02Trigger = manager.sRamboHideAndSeek.gameObject;
         manager.goScene02Trigger.SetActive(false);
         manager.goTriggerDailogBubble00 = Scene.Make("Bubble00");
-        (manager.goTriggerDailogBubble01, manager.goTriggerDailogBubble02, manager.goInfoGUI) = (Hidden("Bubble01"), Hidden("Bubble02"), Hidden("InfoGUI"));
-        (manager.goBlockTrigger, manager.goNextScene) = (Scene.Make("BlockTrigger"), Hidden("NextScene"));
+        (manager.goTriggerDailogBubble01, manager.goTriggerDailogBubble02, manager.goInfoGUI) = (Scene.Hidden("Bubble01"), Scene.Hidden("Bubble02"), Scene.Hidden("InfoGUI"));
+        (manager.goBlockTrigger, manager.goNextScene) = (Scene.Make("BlockTrigger"), Scene.Hidden("NextScene"));
         manager.outsideMusic = new AudioClip("Outside", 60);
         return manager;
     }
@@ -200,7 +193,7 @@ public class KampungDurianTests
         manager.sDailogWithoutTrigger = Dialogue("Dialogue");
         manager.goDailogWithoutTrigger = manager.sDailogWithoutTrigger.gameObject;
         manager.goDailogWithoutTrigger.SetActive(false);
-        manager.goInfoGUI = Hidden("InfoGUI");
+        manager.goInfoGUI = Scene.Hidden("InfoGUI");
         manager.sDailogTrigger = Trigger.Make<dailogTrigger>("TriggerQuest", new Vector3(6, 0, 0));
         manager.sDailogTrigger.sTriggerName = "TriggerQuest";
         manager.sDailogTrigger.isNextMission = true;
@@ -245,7 +238,7 @@ public class KampungDurianTests
         (manager.sFadeEffects, manager.sAlphaGUI) = (fade, Scene.Title());
         manager.goGeneralTutorial = Scene.Make("GeneralTutorial");
         manager.sTutorial = Scene.Add<Tutorial>("Tutorial", manager.goGeneralTutorial.transform);
-        manager.sTutorial.goPage = new[] { Hidden("Page1"), Hidden("Page2"), Hidden("Page3") };
+        manager.sTutorial.goPage = new[] { Scene.Hidden("Page1"), Scene.Hidden("Page2"), Scene.Hidden("Page3") };
 
         Engine.Play(0.02f);
         Assert.False(ui.ControlsShown);

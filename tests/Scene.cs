@@ -17,11 +17,14 @@ public static class Scene
         Application.persistentDataPath = folder;
     }
 
-    public static GameObject Make(string name, Transform parent = null, Vector3 position = default)
+    public static GameObject Make(string name, Transform parent = null, Vector3 position = default) =>
+        MainMenuScene.Make(name, parent, position);
+
+    // An object the scene holds switched off.
+    public static GameObject Hidden(string name)
     {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent);
-        go.transform.localPosition = position;
+        GameObject go = Make(name);
+        go.SetActive(false);
         return go;
     }
 
@@ -106,8 +109,7 @@ public class DialogueUI
         button = Scene.Make("DailogButton", gui.transform, new Vector3(0, 0, 10));
         button.tag = "DailogButton";
         button.AddComponent<BoxCollider>().size = new Vector3(4, 2, 1);
-        blackSquare = Scene.Make("BlackSquare");
-        blackSquare.SetActive(false);
+        blackSquare = Scene.Hidden("BlackSquare");
         pause = Scene.Make("PauseButton");
         hint = Scene.Make("HintButton");
         for (int i = 0; i < 4; i++) controls[i] = Scene.Add<UnityEngine.UI.Image>("Control" + i).gameObject;
@@ -146,7 +148,7 @@ public class DialogueUI
         Set(dialogue, "dialogueSound", new AudioClip("Dialogue", 0.2f));
     }
 
-    static void Set(object script, string field, object value) => script.GetType().GetField(field).SetValue(script, value);
+    public static void Set(object script, string field, object value) => script.GetType().GetField(field).SetValue(script, value);
 
     public void TapButton() => MainMenuScene.Tap(gui, button);
 }

@@ -43,7 +43,7 @@ namespace UnityEngine.AI
         public bool updateRotation = true, updatePosition = true, isStopped;
         public float speed = 3.5f, acceleration = 8, stoppingDistance;
         public Vector3 velocity;
-        public Vector3 destination { get; private set; }
+        Vector3 destination;
         bool hasPath;
 
         // Unity sets this while the agent crosses an off-mesh link; the stand-in has no links, so a caller sets it.

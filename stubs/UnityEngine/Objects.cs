@@ -23,21 +23,16 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
 
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject go) go.DestroyHierarchy();
-            else if (obj is Component c && c is not Transform) { c.destroyed = true; c.gameObject.components.Remove(c); Engine.components.Remove(c); }
-            else if (obj is not null) obj.destroyed = true;
-        }
+        // The game destroys and copies whole objects only.
+        public static void Destroy(GameObject obj) => obj.DestroyHierarchy();
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = source.Clone(null);
+            GameObject copy = original.Clone(null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.AwakeIfPlaying(copy.GetComponentsInChildren<Component>());
-            return original is GameObject ? copy as T : copy.components[source.components.IndexOf(original as Component)] as T;
+            return copy;
         }
 
         internal Object ShallowCopy() => (Object)MemberwiseClone();
@@ -210,39 +205,35 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        Vector3 localPos;
-        Quaternion localRot = Quaternion.identity;
-        Transform parentTransform;
-        internal readonly List<Transform> children = new List<Transform>();
+        public Vector3 localPosition;
+        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
+        internal readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent { get; private set; }
 
         // Keeps the world position and rotation, as Unity does.
         public void SetParent(Transform newParent)
         {
             Vector3 p = position;
             Quaternion r = rotation;
-            parentTransform?.children.Remove(this);
-            parentTransform = newParent;
+            parent?.children.Remove(this);
+            parent = newParent;
             newParent?.children.Add(this);
             position = p;
             rotation = r;
         }
 
-        public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
-
         public Vector3 position
         {
-            get => parent is null ? localPos : parent.TransformPoint(localPos);
-            set => localPos = parent is null ? value : parent.InverseTransformPoint(value);
+            get => parent is null ? localPosition : parent.TransformPoint(localPosition);
+            set => localPosition = parent is null ? value : parent.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get => parent is null ? localRot : parent.rotation * localRot;
-            set => localRot = parent is null ? value : Quaternion.Inverse(parent.rotation) * value;
+            get => parent is null ? localRotation : parent.rotation * localRotation;
+            set => localRotation = parent is null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
         public Vector3 lossyScale => parent is null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
