@@ -832,6 +832,8 @@ public class MainMenuManager : MonoBehaviour
 						AccountsManager.instance.deleteProfile (3);
 						break;
 					}
+					ProfileManager.instance.ReadUserValues ();
+					DisplayUserValues ();
 				} else if (noDeleteButton.GetComponent<Collider> ().Raycast (raycast, out hit, 100)) {
 					noPromptOverlay.SetActive (true);
 				}

@@ -50,7 +50,12 @@ public class ProfileManager : MonoBehaviour
             Destroy (gameObject);
         }
 
-        //Read the user values from the save file.
+        ReadUserValues();
+    }
+
+    //Read the user values from the save file.
+    public void ReadUserValues()
+    {
         AccountsManager accounts = AccountsManager.instance;
         user01_chapterName = accounts.getValue("Chapter", 1, 0);
         user01_checkPointName = accounts.getValue("Checkpoint", 1, 0);

@@ -135,5 +135,13 @@ public class MainMenuTests
         Assert.Equal(("Checkpoint>Geese Chase", "Highest>3"), (file[1], file[15]));
         Assert.Equal("New Game", AccountsManager.instance.getValue("Checkpoint", 3, 0));
         Assert.Equal(new[] { "showPrompt", "hidePrompt", "hidePrompt" }, prompt.triggers);
+
+        // The deleted row is blank, and choosing it gives a new game with only the first checkpoint open.
+        Assert.Equal(new[] { "----", "New Game", "00:00:00" }, Row(scene, 2));
+        Assert.Equal(new[] { "Chapter 0", "Geese Chase", "01:02:05" }, Row(scene, 0));
+        scene.deleteProfilePrompt.transform.localScale = Vector3.zero;
+        scene.Tap(scene.accountButton[2]);
+        Assert.Equal((0f, "New Game"), (ProfileManager.instance.totalPlayTime, ProfileManager.instance.checkPointName));
+        Assert.All(scene.menu.checkPointButtonLocked.Skip(1), l => Assert.True(l.activeSelf));
     }
 }
