@@ -150,6 +150,7 @@ public class dailogTrigger : MonoBehaviour {
                             goController[3].GetComponent<UnityEngine.UI.Image>().enabled = true;
                             pauseButton.SetActive(true);
                             hintButton.SetActive(true);
+                            triggerObjects.isClose = false;
                             gameObject.SetActive(false);
                         }
                     }

@@ -24,6 +24,8 @@ public class DialogueTests
         dailogTrigger dialogue = Trigger.Make<dailogTrigger>("TriggerKakRos", Vector3.zero);
         dialogue.sTriggerName = "TriggerKakRos";
         ui.Fill(dialogue, Malay, English);
+        triggerObjects board = Trigger.Make<triggerObjects>("NoticeBoard", new Vector3(10, 0, 0));
+        (board.aInfoGui, board.isObjectInfo) = (Scene.Add<Animator>("BoardInfoGUI"), true);
         Engine.Play(0.1f);
         Player.Press();
         Assert.False(dialogue.isBoxOutNow);
@@ -49,6 +51,10 @@ public class DialogueTests
         Assert.Equal(("", ""), (ui.text.text, ui.name.text));
         Assert.True(ui.ControlsShown && ui.pause.activeSelf && ui.hint.activeSelf);
         Assert.False(ui.blackSquare.activeSelf || dialogue.gameObject.activeSelf);
+
+        // The next info sign opens on the first visit.
+        Player.Walk(1, 0, 1);
+        Assert.Equal(new[] { "infoOpen" }, board.aInfoGui.triggers);
     }
 
     [Fact]
