@@ -275,10 +275,11 @@ public class Scene04Manager : MonoBehaviour
                     // GO TO NEXT STATE
                     iSceneSwitch += 1;
                 }
-                else
+                else if (iDoOnce == 0)
                 {
                     // SPRITE FADE
                     StartCoroutine(sFadeEffects.FadeSprite(2));
+                    iDoOnce++;
                 }
                 break;
 

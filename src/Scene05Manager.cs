@@ -224,14 +224,16 @@ public class Scene05Manager : MonoBehaviour
                         {
                             // TIMESUP OFF
                             isTimesUp = false;
+                            fWait = 0;
 
                             // GO TO NEXT LEVEL
                             iSceneSwitch += 1;
                         }
-                        else
+                        else if (iDoOnce == 0)
                         {
                             // SPRITE FADE
                             StartCoroutine(sFadeEffects.FadeSprite(2));
+                            iDoOnce++;
                         }
                     }
                 }

@@ -101,6 +101,8 @@ public class CatchRemboTests
         Engine.Play(0.6f);
         Assert.Equal("RemboIdle", manager.sRemboRunAround.aNpcRembo.triggers.Last());
         Assert.False(ui.ControlsShown);
+        Engine.Play(1.1f);
+        Assert.Equal(6, manager.iSceneSwitch);
         Engine.Play(1.5f);
         Assert.True(manager.goWinCamera.activeSelf);
         Assert.False(manager.goWorldCamera.activeSelf || manager.goRembo.activeSelf);

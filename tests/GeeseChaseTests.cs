@@ -126,7 +126,10 @@ public class GeeseChaseTests
         Player.Walk(0, 1, 1);
         Engine.Play(0.1f);
         Assert.False(goose.isGameStart || health.goHeart[0].activeSelf);
-        Engine.Play(1.5f);
+        // One fade out at its own pace, not a new one each frame.
+        Engine.Play(0.4f);
+        Assert.Equal(6, manager.iSceneSwitch);
+        Engine.Play(1.1f);
         Assert.Equal("Winning", SoundManager.instance.jingleSource.clip.name);
         Assert.False(SoundManager.instance.ambienceSource.isPlaying || manager.sThirdPersonCamera.enabled);
         Assert.Equal((-100f, -102f), (player.transform.position.x, manager.tCharacterIpin.position.x));
