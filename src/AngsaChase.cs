@@ -60,6 +60,7 @@ public class AngsaChase : MonoBehaviour {
 	void Start () {
         isGameStart = false;
         iWaypointSwitchFinal = tWaypoint.Length;
+        tCurrentWaypoint = tWaypoint[iWaypointSwitch];
         fSpeedCurrent = 110.0f;
 	}
 	

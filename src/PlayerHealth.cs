@@ -230,6 +230,7 @@ public class PlayerHealth : MonoBehaviour
     IEnumerator ShakeCamera(float fTime)
     {
         float fT = 0f;
+        Vector3 vCameraPos = tCamera.position;
 
         while (fT < 0.5)
         {
@@ -240,6 +241,7 @@ public class PlayerHealth : MonoBehaviour
 
             yield return new WaitForSeconds(fTime);
 		}
+        tCamera.position = vCameraPos;
     }
     #endregion
 }

@@ -12,7 +12,7 @@ public class ThirdPersonCamera_Bandicoot : MonoBehaviour {
 
     void LateUpdate()
     {
-        gameObject.transform.rotation = Quaternion.Euler(fRotateX, fRotateY, gameObject.transform.rotation.z);
+        gameObject.transform.rotation = Quaternion.Euler(fRotateX, fRotateY, gameObject.transform.rotation.eulerAngles.z);
 
         vTarget = new Vector3(target.position.x + fOffset, target.position.y, target.position.z);
         vTarget.y = gameObject.transform.position.y;

@@ -176,14 +176,18 @@ public class dailogTrigger : MonoBehaviour {
     }
 
 void OnTriggerExit(Collider other){
-        iInfoText = 0;
-        iNameText = 0;
-        iFaceMask = 0;
-        iFaceCamera = 0;
-        iDailog = 0;
-        isInsideTrigger = false;
-        tk2dInfoText.text = string.Empty;
-        tk2dNameText.text = string.Empty;
+        if(other.tag == "Player"){
+            iInfoText = 0;
+            iNameText = 0;
+            iFaceMask = 0;
+            iCharacter = 0;
+            iAnimClip = 0;
+            iFaceCamera = 0;
+            iDailog = 0;
+            isInsideTrigger = false;
+            tk2dInfoText.text = string.Empty;
+            tk2dNameText.text = string.Empty;
+        }
     }
 
     IEnumerator TypeSentence(string sentence){

@@ -128,11 +128,14 @@ public class dialogueTriggerOpah : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        iInfoText = 0;
-        iDailog = 0;
-        isInfoOut = false;
-        isInsideTrigger = false;
-        tk2dInfoText.text = string.Empty;
+        if (other.tag == "Player")
+        {
+            iInfoText = 0;
+            iDailog = 0;
+            isInfoOut = false;
+            isInsideTrigger = false;
+            tk2dInfoText.text = string.Empty;
+        }
 
     }
 

@@ -83,7 +83,10 @@ public class ramboHideSeek : MonoBehaviour
             }
             
 
-            iWaypointSwitch++;
+            if (iWaypointSwitch < tWaypoint.Length - 1)
+            {
+                iWaypointSwitch++;
+            }
             isPressedOnce = true;
             StartCoroutine(RamboAnim());
 
@@ -223,11 +226,14 @@ public class ramboHideSeek : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        isInsideTrigger = false;
-        isTriggerAuto = false;
-        if (iInfoGUI == 2)
+        if (other.tag == "Player")
         {
-            iInfoGUI++;
+            isInsideTrigger = false;
+            isTriggerAuto = false;
+            if (iInfoGUI == 2)
+            {
+                iInfoGUI++;
+            }
         }
         
     }

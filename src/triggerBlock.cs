@@ -38,11 +38,14 @@ public class triggerBlock : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        iDoOnce = 0;
-        goDailogBox.GetComponent<dailogWithoutTrigger>().isInfoOut = true;
-        isInfoOut = false;
-        isInsideTrigger = false;
-        goDailogBox.SetActive(false);
+        if (other.tag == "Player")
+        {
+            iDoOnce = 0;
+            goDailogBox.GetComponent<dailogWithoutTrigger>().isInfoOut = true;
+            isInfoOut = false;
+            isInsideTrigger = false;
+            goDailogBox.SetActive(false);
+        }
     }
 
 }

@@ -110,11 +110,14 @@ public class triggerCleanUpRoom : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        dialogueNum = 0;
-        iDailog = 0;
-        isInfoOut = false;
-        isInsideTrigger = false;
-        dialogueText.text = string.Empty;
+        if (other.tag == "Player")
+        {
+            dialogueNum = 0;
+            iDailog = 0;
+            isInfoOut = false;
+            isInsideTrigger = false;
+            dialogueText.text = string.Empty;
+        }
     }
 
     IEnumerator WaitTimeReset()
