@@ -3,17 +3,12 @@ using UnityEngine;
 
 public class FadeEffects : MonoBehaviour
 {
-    //1 fades the square in (to clear), 2 fades it out (to full colour).
+    //FadeIn fades the square in (to clear), FadeOut fades it out (to full colour).
     public enum FadeType { FadeIn = 1, FadeOut = 2 }
 
     [Header("Fade Sprite")]
     public GameObject squareSprite;
     public float fFadeSpeed = 1.0f;
-
-    public IEnumerator FadeSprite(int iFadeType)
-    {
-        return FadeSprite((FadeType)iFadeType);
-    }
 
     public IEnumerator FadeSprite(FadeType fadeType)
     {

@@ -39,7 +39,7 @@ public class Scene03Manager : MonoBehaviour {
         goJumpButton.GetComponent<UnityEngine.UI.Image>().enabled = false;
         goActionbutton.GetComponent<UnityEngine.UI.Image>().enabled = false;
         iDoOnce = 0;
-        StartCoroutine(sFadeEffects.FadeSprite(1));
+        StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeIn));
     }
 
     // Update is called once per frame

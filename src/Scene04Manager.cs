@@ -101,7 +101,7 @@ public class Scene04Manager : MonoBehaviour
         isTime = false;
 
         // GAME START
-        StartCoroutine(sFadeEffects.FadeSprite(1));
+        StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeIn));
     }
 
     void Update()
@@ -278,7 +278,7 @@ public class Scene04Manager : MonoBehaviour
                 else if (iDoOnce == 0)
                 {
                     // SPRITE FADE
-                    StartCoroutine(sFadeEffects.FadeSprite(2));
+                    StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeOut));
                     iDoOnce++;
                 }
                 break;
@@ -313,7 +313,7 @@ public class Scene04Manager : MonoBehaviour
                 if (isTimesUp == true)
                 {
                     // SPRITE FADE
-                    StartCoroutine(sFadeEffects.FadeSprite(1));
+                    StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeIn));
 
                     // GO TO NEXT STATE
                     iSceneSwitch += 1;

@@ -93,7 +93,7 @@ public class Scene05Manager : MonoBehaviour
         isTime = false;
 
         // GAME START
-        StartCoroutine(sFadeEffects.FadeSprite(1));
+        StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeIn));
     }
 
     void Update()
@@ -232,7 +232,7 @@ public class Scene05Manager : MonoBehaviour
                         else if (iDoOnce == 0)
                         {
                             // SPRITE FADE
-                            StartCoroutine(sFadeEffects.FadeSprite(2));
+                            StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeOut));
                             iDoOnce++;
                         }
                     }
@@ -273,7 +273,7 @@ public class Scene05Manager : MonoBehaviour
                 if (isTimesUp == true)
                 {
                     // SPRITE FADE
-                    StartCoroutine(sFadeEffects.FadeSprite(1));
+                    StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeIn));
 
                     iSceneSwitch += 1;
                 }

@@ -66,7 +66,7 @@ public class scene02Manager : MonoBehaviour
         pauseButton.SetActive(false);
         hintButton.SetActive(false);
         Chapter0CutsceneChecklist.isCutScene01Played = true;
-        StartCoroutine(sFadeEffects.FadeSprite(1));
+        StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeIn));
         goJoystickBG.GetComponent<UnityEngine.UI.Image>().enabled = false;
         goMobileJoystick.GetComponent<UnityEngine.UI.Image>().enabled = false;
         goJumpButton.GetComponent<UnityEngine.UI.Image>().enabled = false;

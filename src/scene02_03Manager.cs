@@ -54,7 +54,7 @@ public class scene02_03Manager : MonoBehaviour
     void Awake()
     {
         SoundManager.instance.PlayMusic(outsideMusic);
-        StartCoroutine(sFadeEffects.FadeSprite(1));
+        StartCoroutine(sFadeEffects.FadeSprite(FadeEffects.FadeType.FadeIn));
         goJoystickBG.GetComponent<UnityEngine.UI.Image>().enabled = false;
         goMobileJoystick.GetComponent<UnityEngine.UI.Image>().enabled = false;
         goJumpButton.GetComponent<UnityEngine.UI.Image>().enabled = false;

@@ -148,7 +148,7 @@ public class triggerCleanUpRoom : MonoBehaviour
         jumpButton.enabled = false;
         actionButton.enabled = false;
 
-        StartCoroutine(fadeEffectBlack.FadeSprite(2));
+        StartCoroutine(fadeEffectBlack.FadeSprite(FadeEffects.FadeType.FadeOut));
         SoundManager.instance.PlaySound(clip);
         yield return new WaitForSecondsRealtime(clip.length);
         Chapter0RumahOpahManager.instance.messyRoom.SetActive(false);
@@ -156,7 +156,7 @@ public class triggerCleanUpRoom : MonoBehaviour
         Chapter0RumahOpahManager.instance.triggerSpecialItem.SetActive(true);
         Chapter0RumahOpahManager.instance.triggerKakRosDialogue02.SetActive(true);
         triggerObjects.isClose = false;
-        StartCoroutine(fadeEffectBlack.FadeSprite(1));
+        StartCoroutine(fadeEffectBlack.FadeSprite(FadeEffects.FadeType.FadeIn));
         SoundManager.instance.PlayJingle(secretFoundJingle);
         joystickBg.enabled = true;
         mobileJoystick.enabled = true;
