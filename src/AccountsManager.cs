@@ -475,8 +475,7 @@ public class AccountsManager : MonoBehaviour {
 		//make new file
 		using(File.Create(filepath)) { }
 
-		string[] a1 = new string[17];
-		a1  = new string[]{
+		string[] a1 = new string[]{
 			"Chapter>----"
 			,"Checkpoint>New Game"
 			,"Time>0"

@@ -102,7 +102,7 @@ public class AngsaChase : MonoBehaviour {
         {
             //Action
             aNpcAngsa.SetTrigger("AngsaJump");
-            Instantiate(goSmokeJump, new Vector3(tSmokeJump.position.x, tSmokeJump.position.y, tSmokeJump.position.z), goSmokeJump.transform.rotation);
+            Instantiate(goSmokeJump, tSmokeJump.position, goSmokeJump.transform.rotation);
             isJump = true;
             //End
         }

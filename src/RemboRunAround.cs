@@ -163,7 +163,7 @@ public class RemboRunAround : MonoBehaviour
 
                 goSmokeWalk.SetActive(false);
 
-                Instantiate(goSmokeJump, new Vector3(tSmokeJump.transform.position.x, tSmokeJump.transform.position.y, tSmokeJump.transform.position.z), goSmokeJump.transform.rotation);
+                Instantiate(goSmokeJump, tSmokeJump.position, goSmokeJump.transform.rotation);
 
                 iAnimRembo += 1;
                 break;

@@ -151,7 +151,7 @@ public class ramboHideSeek : MonoBehaviour
                 {
                     aNpcRembo.SetTrigger("RemboAlert");
                     goSmokeWalk.SetActive(false);
-                    Instantiate(goSmokeJump, new Vector3(tSmokeJump.position.x, tSmokeJump.position.y, tSmokeJump.position.z), goSmokeJump.transform.rotation);
+                    Instantiate(goSmokeJump, tSmokeJump.position, goSmokeJump.transform.rotation);
                     tTriggerRambo.localScale = new Vector3(0,0,0);
 
                 }

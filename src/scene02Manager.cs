@@ -206,7 +206,7 @@ public class scene02Manager : MonoBehaviour
     }
     public IEnumerator WaitBeforeDisableObject()
     {
-        yield return new UnityEngine.WaitForSecondsRealtime(3f);
+        yield return new WaitForSecondsRealtime(3f);
         tCharacterCamera[1].gameObject.SetActive(false);
     }
 }
